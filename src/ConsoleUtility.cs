@@ -104,9 +104,9 @@ namespace TrixiTweet
                     {
                         password.RemoveAt(password.Length - 1);
                         // erases asterisk
-                        Console.Write(keyInfo.KeyChar);
+                        Console.Write('\b');
                         Console.Write(' ');
-                        Console.Write(keyInfo.KeyChar);
+                        Console.Write('\b');
                     }
                 }
                 else

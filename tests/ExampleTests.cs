@@ -8,7 +8,7 @@ using Xunit;
 namespace TrixiTweet
 {
 	/// <summary>
-	/// Runs the example in a pseudo-terminal, types keys, and returns what followed the prompt
+	/// Tests of the jobs, through the example run in a pseudo-terminal
 	/// </summary>
 	public class ExampleTests
 	{

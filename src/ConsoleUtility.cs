@@ -83,7 +83,7 @@ namespace TrixiTweet
         {
             if (maxLength < -1)
             {
-                throw new ArgumentOutOfRangeException("maxLength");
+                throw new ArgumentOutOfRangeException(nameof(maxLength));
             }
 
             SecureString password = new SecureString();
